@@ -1,0 +1,88 @@
+using System;
+using Microsoft.FSharp.Core;
+using System.Diagnostics;
+using Microsoft.FSharp.Collections;
+using Holders;
+
+namespace BraviNo.FS.CyvaTor.Common
+{
+  [CompilationMapping(SourceConstructFlags.Module)]
+  public static partial class PerfCountersOps
+  {
+    [CompilationMapping(SourceConstructFlags.Value)]
+    public static IPerfCounters instance
+    {
+      get
+      {
+        return PerfCountersCache.Counters;
+      }
+    }
+
+    [CompilationMapping(SourceConstructFlags.Value)]
+    internal static PerformanceCounterCategory[] AllCategories
+    {
+      get
+      {
+        return PerfCountersCache.Categories;
+      }
+    }
+
+    internal static PerformanceCounter[] GetCategoryCounters(string instanceName, PerformanceCounterCategory category, Unit unitVar0)
+    {
+      PerformanceCounterCategoryType performanceCounterCategoryType = category.CategoryType;
+      if (performanceCounterCategoryType == PerformanceCounterCategoryType.SingleInstance)
+      {
+        return category.GetCounters();
+      }
+      if (performanceCounterCategoryType != PerformanceCounterCategoryType.MultiInstance)
+      {
+        throw new Exception("Unknown counter category!");
+      }
+      return category.GetCounters(instanceName);
+    }
+
+    [Serializable]
+    internal class CategoryNameSelector : FSharpFunc<PerformanceCounterCategory, string>
+    {
+      internal CategoryNameSelector()
+      {
+      }
+
+      public override string Invoke(PerformanceCounterCategory t)
+      {
+        return t.CategoryName;
+      }
+    }
+
+    [CompilationMapping(SourceConstructFlags.Closure)]
+    [Serializable]
+    internal sealed class SystemPerfCounters : IPerfCounters
+    {
+      PerformanceCounterCategory[] IPerfCounters.GetAllCategories()
+      {
+        return ArrayModule.SortBy<PerformanceCounterCategory, string>(new CategoryNameSelector(), AllCategories);
+      }
+
+      string[] IPerfCounters.GetInstanceNames(PerformanceCounterCategory a)
+      {
+        return a.GetInstanceNames();
+      }
+
+      PerformanceCounter[] IPerfCounters.GetCounters(PerformanceCounterCategory category, string instanceName)
+      {
+        PerformanceCounter[] array = GetCategoryCounters(instanceName, category, null);
+
+        if ((object)array == null)
+        {
+          throw new ArgumentNullException("array");
+        }
+        PerformanceCounter[] result = new PerformanceCounter[array.Length];
+        for (int i = 0; i < array.Length; i++)
+        {
+          result[i] = getCounter(instanceName, category, array[i]);
+        }
+        return result;
+      }
+    }
+  }
+}

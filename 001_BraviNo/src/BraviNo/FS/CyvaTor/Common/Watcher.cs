@@ -1,0 +1,68 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.FSharp.Core;
+
+namespace BraviNo.FS.CyvaTor.Common
+{
+    [CompilationMapping(SourceConstructFlags.Module)]
+    public static partial class Watcher
+    {
+        [Serializable, StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), SpecialName, CompilationMapping(SourceConstructFlags.Closure)]
+        internal sealed partial class DirectoryWatcher : IDirectoryWatcher
+        {
+            /// <summary>
+            /// Handlers go to the single fileChangedEvent, so they reach the same event whether
+            /// they subscribe before or after StartWatch.
+            /// </summary>
+            public override event FileChangedDelegate FileChangedEvent
+            {
+                add
+                {
+                    fileChangedEvent.Publish.AddHandler(value);
+                }
+
+                remove
+                {
+                    fileChangedEvent.Publish.RemoveHandler(value);
+                }
+            }
+
+            /// <summary>
+            /// Builds a new DirectoryInfo on every read, so its state is fetched fresh rather than
+            /// cached.
+            /// </summary>
+            public override System.IO.DirectoryInfo PathInfo
+            {
+                get
+                {
+                    return new System.IO.DirectoryInfo(this.path);
+                }
+            }
+
+            public override string FilePattern
+            {
+                get
+                {
+                    return this.filepattern;
+                }
+            }
+
+            public override void StartWatch()
+            {
+                Watcher.fz(fileChangedEvent, delayedTrigger, fsWatcher, this);
+            }
+
+            /// <summary>
+            /// Disposes fsWatcher rather than pausing it, then stops delayedTrigger.
+            /// </summary>
+            public override void StopWatch()
+            {
+                ((Component)fsWatcher).Dispose();
+                delayedTrigger.Stop();
+            }
+        }
+
+    }
+}

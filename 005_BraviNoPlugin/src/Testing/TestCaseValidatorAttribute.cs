@@ -1,0 +1,30 @@
+namespace BraviNo.Plugin.Testing
+{
+    [System.AttributeUsage(System.AttributeTargets.Method)]
+    public class TestCaseValidatorAttribute : TargetMethodAttribute
+    {
+        public string Description { get; set; }
+        public string TestCaseName { get; set; }
+
+
+        /// <summary>
+        /// TargetType is left at Specific, the enum's first value, because this constructor does
+        /// not call the base default; it does not become All.
+        /// </summary>
+        public TestCaseValidatorAttribute()
+        {
+            TestCaseName = "";
+            MethodName = "";
+        }
+
+        /// <summary>
+        /// Chains to the base constructor, so TargetType becomes Specific for the named method.
+        /// </summary>
+        public TestCaseValidatorAttribute(string methodName, string testcaseName, string description)
+            : base(methodName)
+        {
+            TestCaseName = testcaseName;
+            Description = description;
+        }
+    }
+}
