@@ -30,5 +30,22 @@ namespace BraviNo.FS.CyvaTor.Common
 
             return timer;
         }
+
+        //(re)starts the timer of file, so f runs one second after the last call for that file
+        public void Run( string file, FSharpFunc<Unit, Unit> f )
+        {
+            lock( lockObject )
+            {
+                Holders.DelayedTriggerHelper.RestartTimer( this, file, f, null );
+            }
+        }
+
+        public void Stop()
+        {
+            lock( lockObject )
+            {
+                Holders.DelayedTriggerHelper.DisposeAllTimers( this, null );
+            }
+        }
     }
 }

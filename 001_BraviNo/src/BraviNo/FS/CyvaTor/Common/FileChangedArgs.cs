@@ -18,5 +18,11 @@ namespace BraviNo.FS.CyvaTor.Common
 
         internal WatcherChangeTypes changeType;
         internal string file;
+
+        public FileChangedArgs(string file, WatcherChangeTypes changeType)
+        {
+            this.file = file;
+            this.changeType = changeType;
+        }
     }
 }

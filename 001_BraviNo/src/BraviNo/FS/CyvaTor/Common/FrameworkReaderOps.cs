@@ -105,6 +105,11 @@ namespace BraviNo.FS.CyvaTor.Common
             return null;
         }
 
+        internal static bool anyInstalled( FSharpFunc<Version, bool> predicate )
+        {
+            return Array.Exists( installedVersions, v => predicate.Invoke( v ) );
+        }
+
         internal sealed class FrameworkReaderImpl : IFrameworkReader
         {
             public Version[] GetInstalledNetVersions()

@@ -41,6 +41,12 @@ namespace BraviNo.FS.CyvaTor.Common
       return category.GetCounters(instanceName);
     }
 
+    //a read-only counter of the category's counter name for that instance
+    internal static PerformanceCounter getCounter(string instanceName, PerformanceCounterCategory category, PerformanceCounter counter)
+    {
+      return new PerformanceCounter(category.CategoryName, counter.CounterName, instanceName, true);
+    }
+
     [Serializable]
     internal class CategoryNameSelector : FSharpFunc<PerformanceCounterCategory, string>
     {

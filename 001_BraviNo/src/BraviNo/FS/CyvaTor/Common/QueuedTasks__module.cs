@@ -15,6 +15,31 @@ namespace BraviNo.FS.CyvaTor.Common{
    // A None taken here is the stop signal posted by ShutdownWorkers.
    task.contents=tasks.Dequeue();
   }
+  /// <summary>
+  /// Queues a task, or None as a stop signal, and wakes one waiting worker.
+  /// </summary>
+  internal static void EnqueueTask(object lk, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>> task) {
+   lock (lk) {
+     tasks.Enqueue(task);
+     System.Threading.Monitor.Pulse(lk);
+    }
+  }
+  /// <summary>
+  /// Each worker's loop: takes the next task under the lock and runs it outside the lock, so a
+  /// failing task does not end the worker; a None task ends the loop.
+  /// </summary>
+  internal static void RunWorkerLoop(object lk, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks, Microsoft.FSharp.Core.Unit unitVar0) {
+   var task = new Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>>(null);
+   while (true) {
+     lock (lk) {
+       WaitForTask(lk, tasks, task, null);
+      }
+     if (task.contents == null) {
+      return;
+     }
+     Utils.swallow(task.contents.Value);
+    }
+  }
   internal static void StartWorkers(Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers, Microsoft.FSharp.Core.Unit unitVar0) {
    Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>((Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>)(new StartWorkerFunc()), (System.Collections.Generic.IEnumerable<System.Threading.Thread>) workers);
    // Yields briefly so the new threads get a chance to begin running before the caller continues.
@@ -174,6 +199,11 @@ namespace BraviNo.FS.CyvaTor.Common{
    public object LockObject;
    public System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks;
    public Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers;
+   public QueuedTaskPool(object lockObject, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks, Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers){
+    this.LockObject=lockObject;
+    this.tasks=tasks;
+    this.workers=workers;
+    }
     void BraviNo.FS.CyvaTor.Common.IQueuedTasks.Start() {
      QueuedTasks.StartWorkers(this.workers, (Microsoft.FSharp.Core.Unit) null);
     }

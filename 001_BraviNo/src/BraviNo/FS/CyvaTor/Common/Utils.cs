@@ -141,6 +141,25 @@ namespace BraviNo.FS.CyvaTor.Common{
       }
     }
 
+    /// <summary>
+    /// Clears the read-only attribute first, so a read-only file is deleted too.
+    /// </summary>
+    public static void fileDeleteForced(string file)
+    {
+      File.SetAttributes(file, FileAttributes.Normal);
+      File.Delete(file);
+    }
+
+    public static void fileDeleteToRecycleBin(string file)
+    {
+      Microsoft.VisualBasic.FileIO.FileSystem.DeleteFile(file, Microsoft.VisualBasic.FileIO.UIOption.OnlyErrorDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+    }
+
+    public static void directoryDeleteToRecycleBin(string dir)
+    {
+      Microsoft.VisualBasic.FileIO.FileSystem.DeleteDirectory(dir, Microsoft.VisualBasic.FileIO.UIOption.OnlyErrorDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
+    }
+
     public static void fileDeleteAllToRecycleBin(string dir, bool recursv)
     {
       if (Directory.Exists(dir))
@@ -408,6 +427,38 @@ namespace BraviNo.FS.CyvaTor.Common{
       {
         return RuntimeInfo.XmlPrettyPrintFunc;
       }
+    }
+
+    /// <summary>
+    /// Returns the XML re-indented, as written in the given encoding.
+    /// </summary>
+    public static string xmlPrettyPrint(Encoding encoding, string xml)
+    {
+      XmlDocument doc = new XmlDocument();
+      doc.LoadXml(xml);
+      MemoryStream stream = new MemoryStream();
+      using (XmlWriter writer = XmlWriter.Create(stream, new XmlWriterSettings { Indent = true, Encoding = encoding }))
+      {
+        doc.Save(writer);
+      }
+      return Utils.decodeWithoutPreamble(encoding, stream);
+    }
+
+    /// <summary>
+    /// Returns the XML transformed by the XSLT text xsl, read back in the given encoding.
+    /// </summary>
+    public static string convertXmlForBrowser(string xsl, Encoding encoding, string xml)
+    {
+      System.Xml.Xsl.XslCompiledTransform transform = new System.Xml.Xsl.XslCompiledTransform();
+      transform.Load(XmlReader.Create(new StringReader(xsl)));
+      MemoryStream stream = new MemoryStream();
+      transform.Transform(XmlReader.Create(new StringReader(xml)), null, stream);
+      return Utils.decodeWithoutPreamble(encoding, stream);
+    }
+
+    internal static string decodeWithoutPreamble(Encoding encoding, MemoryStream stream)
+    {
+      return encoding.GetString(stream.ToArray()).TrimStart('\uFEFF');
     }
 
     public static FSharpFunc<string, string> convertXmlForBrowserUTF8
@@ -723,15 +774,18 @@ namespace Globals{
       LicenseDateParser = new Utils.ParseLicenseDateTime();
       DateTimeParser = new Utils.ParseFullDateTime();
       // These describe the process main module, so a hosting executable's name and folder are
-      // returned.
-      ExecutableName = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
-      ExecutablePath = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+      // returned. Under Mono the main module is the runtime itself, which has no file version:
+      // then the program's own file, the first command-line argument, is described instead.
+      ProcessModule mainModule = Process.GetCurrentProcess().MainModule;
+      string programFile = mainModule.FileVersionInfo.FileVersion != null ? mainModule.FileName : Path.GetFullPath(Environment.GetCommandLineArgs()[0]);
+      ExecutableName = Path.GetFileName(programFile);
+      ExecutablePath = Path.GetDirectoryName(programFile);
       Encoding utf = Encoding.UTF8;
       XmlPrettyPrintFunc = new Utils.XmlPrettyPrinter(utf);
       string xsl = ResourceMgr.XslForBrowser;
       utf = Encoding.UTF8;
       XmlBrowserConverterFunc = new Utils.XmlBrowserConverter(xsl, utf);
-      FileVersionString = Process.GetCurrentProcess().MainModule.FileVersionInfo.FileVersion;
+      FileVersionString = FileVersionInfo.GetVersionInfo(programFile).FileVersion;
       string refString = FileVersionString;
       AssemblyVersion = refString.Substring(0, refString.LastIndexOf("."));
     }

@@ -7,7 +7,6 @@ using Microsoft.FSharp.Control;
 
 namespace BraviNo.FS.CyvaTor.Common
 {
-    [CompilationMapping(SourceConstructFlags.Module)]
     public static partial class Watcher
     {
         /// <summary>
@@ -96,7 +95,7 @@ namespace BraviNo.FS.CyvaTor.Common
                                    NotifyFilter = NotifyFilters.LastWrite,
                                    IncludeSubdirectories = false
                                };
-            return new DirectoryFileWatcher(path, filepattern, fileChangedEvent, delayedTrigger, fsWatcher);
+            return new DirectoryWatcher(path, filepattern, fileChangedEvent, delayedTrigger, fsWatcher);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
 
 namespace BraviNo.FS.CyvaTor.Common
 {
@@ -12,6 +13,21 @@ namespace BraviNo.FS.CyvaTor.Common
         [Serializable, StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), SpecialName, CompilationMapping(SourceConstructFlags.Closure)]
         internal sealed partial class DirectoryWatcher : IDirectoryWatcher
         {
+            internal string path;
+            internal string filepattern;
+            internal FSharpEvent<FileChangedDelegate, FileChangedArgs> fileChangedEvent;
+            internal DelayedTrigger delayedTrigger;
+            internal System.IO.FileSystemWatcher fsWatcher;
+
+            internal DirectoryWatcher(string path, string filepattern, FSharpEvent<FileChangedDelegate, FileChangedArgs> fileChangedEvent, DelayedTrigger delayedTrigger, System.IO.FileSystemWatcher fsWatcher)
+            {
+                this.path = path;
+                this.filepattern = filepattern;
+                this.fileChangedEvent = fileChangedEvent;
+                this.delayedTrigger = delayedTrigger;
+                this.fsWatcher = fsWatcher;
+            }
+
             /// <summary>
             /// Handlers go to the single fileChangedEvent, so they reach the same event whether
             /// they subscribe before or after StartWatch.
@@ -51,7 +67,7 @@ namespace BraviNo.FS.CyvaTor.Common
 
             public override void StartWatch()
             {
-                Watcher.fz(fileChangedEvent, delayedTrigger, fsWatcher, this);
+                Watcher.WireWatcherEvents(fileChangedEvent, delayedTrigger, fsWatcher, this);
             }
 
             /// <summary>
