@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Threading;
 using BraviNo.FS.CyvaTor.Common;
+using BraviNo.Lib.ErrorTracking;
 using Microsoft.FSharp.Core;
 
-// Shows the common library: a folder watcher, a pool of worker threads and the XML helpers.
+// Shows the common library: a folder watcher, a pool of worker threads and the XML helpers; then
+// the error tracker, which App.config turns on.
 internal static class Program
 {
     private static void Main()
@@ -43,5 +45,15 @@ internal static class Program
 
         Utils.fileDeleteAll(dir, true);
         Directory.Delete(dir);
+
+        ErrorTracker.Version = "1.0";
+        ErrorTracker.Email = "dev@example.com";
+        ErrorTracker.Company = "Example Ltd";
+        ErrorTracker.Start();
+        ErrorTracker.SendError("First example error");
+        ErrorTracker.SendError("Second example error");
+        Console.WriteLine("Sent two errors to the tracker; they reach the error service at its first tick, in about a minute...");
+        Thread.Sleep(62000);
+        Console.WriteLine("Done.");
     }
 }
