@@ -67,8 +67,10 @@ internal sealed class StartedProgram : IDisposable
         List<string> lines = new List<string>();
         using (StartedProgram program = Start(exe, arguments, lines))
         {
-            program.process.WaitForExit(120000);
-            program.process.WaitForExit();
+            if (program.process.WaitForExit(120000))
+            {
+                program.process.WaitForExit();
+            }
             return program.Output;
         }
     }
