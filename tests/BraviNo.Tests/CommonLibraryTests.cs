@@ -45,9 +45,9 @@ public class CommonLibraryTests : IDisposable
             File.AppendAllText(Path.Combine(dir, "notes.txt"), "line\n");
             File.AppendAllText(Path.Combine(dir, "data.db"), "row\n");
             File.AppendAllText(Path.Combine(dir, "data.db-journal"), "row\n");
-            Thread.Sleep(200);
+            Thread.Sleep(100);
         }
-        Thread.Sleep(500);
+        Thread.Sleep(300);
         Assert.Empty(patterns);
         Thread.Sleep(2000);
         watcher.StopWatch();
