@@ -25,14 +25,6 @@ public class CommonLibraryTests : IDisposable
         return FSharpOption<FSharpFunc<Unit, Unit>>.Some(FSharpFunc<Unit, Unit>.FromConverter(_ => { action(); return null; }));
     }
 
-    private static void WaitUntil(Func<bool> condition)
-    {
-        for (int i = 0; i < 100 && !condition(); i++)
-        {
-            Thread.Sleep(50);
-        }
-    }
-
     [Fact]
     public void Watcher_RaisesOneEventASecondAfterABurst_AndIgnoresDatabaseFiles()
     {
@@ -121,7 +113,7 @@ public class CommonLibraryTests : IDisposable
         }
         pool.Shutdown(false);
         Assert.True(pool.HasAvailableWorker);
-        WaitUntil(() => !pool.HasAvailableWorker);
+        Programs.WaitUntil(() => !pool.HasAvailableWorker);
         Assert.Equal(4, done);
 
         IQueuedTasks aborted = QueuedTasks.queue(1, true);
@@ -129,9 +121,9 @@ public class CommonLibraryTests : IDisposable
         bool started = false, laterRan = false;
         aborted.AddTask(Task(() => { started = true; Thread.Sleep(Timeout.Infinite); }));
         aborted.AddTask(Task(() => laterRan = true));
-        WaitUntil(() => started);
+        Programs.WaitUntil(() => started);
         aborted.Abort();
-        WaitUntil(() => !aborted.HasAvailableWorker);
+        Programs.WaitUntil(() => !aborted.HasAvailableWorker);
         Assert.False(aborted.HasAvailableWorker);
         Assert.False(laterRan);
     }

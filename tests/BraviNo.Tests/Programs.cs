@@ -22,6 +22,15 @@ internal static class Programs
         }
     }
 
+    /// <summary>Waits up to five seconds for the condition to hold.</summary>
+    public static void WaitUntil(Func<bool> condition)
+    {
+        for (int i = 0; i < 100 && !condition(); i++)
+        {
+            Thread.Sleep(50);
+        }
+    }
+
     /// <summary>The program built in the same configuration as the tests.</summary>
     public static string Path(string projectFolder, string exe)
     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
-using System.Threading;
 using BraviNo.Lib;
 using BraviNo.Lib.Updater;
 using BraviNo.Utils;
@@ -104,10 +103,7 @@ public class UpdaterTests : IDisposable
         manager.BackupCurrentFiles(worker);
         Assert.False(manager.IsBackupCreated);
         Assert.False(manager.RestoreBackupFiles(worker));
-        for (int i = 0; i < 100 && progress.Count < 2; i++)
-        {
-            Thread.Sleep(50);
-        }
+        Programs.WaitUntil(() => progress.Count >= 2);
         Assert.Equal(2, progress.FindAll(line => line.StartsWith("Error: ")).Count);
     }
 }
