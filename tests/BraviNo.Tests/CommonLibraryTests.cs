@@ -300,6 +300,9 @@ public class CommonLibraryTests : IDisposable
         Assert.False(ReflectionHelper.isTypeDerivedFromGenericType(typeof(IntList), typeof(Dictionary<,>)));
         Type[] found = ReflectionHelper.getIfHasAttribute<System.ComponentModel.DescriptionAttribute>(new[] { typeof(IMarked), typeof(IPlain), typeof(MarkedClass) });
         Assert.Equal(new[] { typeof(IMarked) }, found);
+        Assert.Equal(typeof(System.Text.StringBuilder), ReflectionHelper.findType("System.Text.StringBuilder"));
+        Assert.Equal(typeof(IntList), ReflectionHelper.findType(typeof(IntList).FullName));
+        Assert.Null(ReflectionHelper.findType("No.Such.Type"));
     }
 
     private class IntList : List<int> { }

@@ -846,7 +846,17 @@ namespace BraviNo.FS.CyvaTor.Common {
     }
 
     public static Type findType(string typename) {
-      return typeof(string);
+      Type type = Type.GetType(typename);
+      if (type != null) {
+        return type;
+      }
+      foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies()) {
+        type = assembly.GetType(typename);
+        if (type != null) {
+          return type;
+        }
+      }
+      return null;
     }
 
     [Serializable]
