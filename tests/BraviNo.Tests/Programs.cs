@@ -22,13 +22,16 @@ internal static class Programs
         }
     }
 
-    /// <summary>Waits up to five seconds for the condition to hold.</summary>
-    public static void WaitUntil(Func<bool> condition)
+    /// <summary>Waits up to the given time (five seconds by default) for the condition to hold, and says whether it did.</summary>
+    public static bool WaitUntil(Func<bool> condition, int milliseconds = 5000)
     {
-        for (int i = 0; i < 100 && !condition(); i++)
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!condition())
         {
+            if (watch.ElapsedMilliseconds > milliseconds) return false;
             Thread.Sleep(50);
         }
+        return true;
     }
 
     /// <summary>The program built in the same configuration as the tests.</summary>
@@ -91,16 +94,7 @@ internal sealed class StartedProgram : IDisposable
 
     public bool WaitFor(Func<bool> condition, int milliseconds = 10000)
     {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (true)
-        {
-            lock (lines)
-            {
-                if (condition()) return true;
-            }
-            if (watch.ElapsedMilliseconds > milliseconds) return false;
-            Thread.Sleep(100);
-        }
+        return Programs.WaitUntil(() => { lock (lines) return condition(); }, milliseconds);
     }
 
     public void Dispose()
