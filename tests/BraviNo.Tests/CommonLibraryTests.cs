@@ -167,7 +167,7 @@ public class CommonLibraryTests : IDisposable
         const string soap = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Header/><s:Body>{0}</s:Body></s:Envelope>";
         Assert.True(Utils.isSoapFault(string.Format(soap, "<s:Fault><faultcode>s:Client</faultcode></s:Fault>")));
         Assert.False(Utils.isSoapFault(string.Format(soap, "<AddResponse xmlns=\"urn:x\"><r>5</r></AddResponse>")));
-        Assert.False(Utils.isSoapFault("<Envelope><Body><Fault/></Body></Envelope>"));
+        Assert.True(Utils.isSoapFault("<Envelope><Body><Fault/></Body></Envelope>"));
         Assert.False(Utils.isSoapFault("not xml"));
 
         Assert.Equal("<Point><X>3</X></Point>", Utils.serialize<Point>(new Point { X = 3 }));
@@ -194,6 +194,9 @@ public class CommonLibraryTests : IDisposable
         Assert.Equal("My.Assembly", parts["Assembly"]);
         Assert.Equal("1.2.0.0", parts["Version"]);
         Assert.Equal("neutral", parts["Culture"]);
+        parts = Utils.parseAssemblyQualifiedName("System.Collections.Generic.List`1[[System.Int32, mscorlib, Version=4.0.0.0]], mscorlib, Version=4.0.0.0");
+        Assert.Equal("System.Collections.Generic.List`1[[System.Int32, mscorlib, Version=4.0.0.0]]", parts["Type"]);
+        Assert.Equal("mscorlib", parts["Assembly"]);
     }
 
     [Fact]
@@ -206,6 +209,7 @@ public class CommonLibraryTests : IDisposable
         Assert.StartsWith("v", Utils.curDotNetRuntime);
         Assert.False(string.IsNullOrEmpty(Utils.MacIP.Instance.Get()));
         Assert.True(Utils.hasPermissionToFile(program));
+        Assert.False(Utils.hasPermissionToFile("/sys/kernel/uevent_seqnum"));
         Assert.StartsWith("UnhandledException-" + DateTime.Now.ToString("yyyy-MM"), Constants.unhandledExcLog);
         Assert.Same(Constants.globalSqliteLock, Constants.globalSqliteLock);
 
@@ -264,7 +268,7 @@ public class CommonLibraryTests : IDisposable
         {
             Assert.Equal(new[] { new Version(3, 5), new Version("4.8.03761") }, FrameworkReaderOps.instance.GetInstalledNetVersions());
             Assert.True(FrameworkReaderOps.instance.IsFramework35Installed());
-            Assert.False(FrameworkReaderOps.instance.IsFramework4Installed());
+            Assert.True(FrameworkReaderOps.instance.IsFramework4Installed());
         }
         finally
         {

@@ -38,25 +38,25 @@ namespace Holders
     static ServiceHostConfig()
     {
       DefaultDebugBehavior = new ServiceDebugBehavior();
-      WCFUtils.DefaultDebugBehavior.IncludeExceptionDetailInFaults = true;
-      SharedDebugBehavior = WCFUtils.DefaultDebugBehavior;
+      DefaultDebugBehavior.IncludeExceptionDetailInFaults = true;
+      SharedDebugBehavior = DefaultDebugBehavior;
 
       MetadataContract = new ContractDescription("IMetadataExchange");
-      MexNamedPipeEndpoint = new ServiceEndpoint(WCFUtils.mexDesc, MetadataExchangeBindings.CreateMexNamedPipeBinding(), null);
-      MexHttpEndpoint = new ServiceEndpoint(WCFUtils.mexDesc, MetadataExchangeBindings.CreateMexHttpBinding(), null);
-      MexHttpsEndpoint = new ServiceEndpoint(WCFUtils.mexDesc, MetadataExchangeBindings.CreateMexHttpsBinding(), null);
-      MexTcpEndpoint = new ServiceEndpoint(WCFUtils.mexDesc, MetadataExchangeBindings.CreateMexTcpBinding(), null);
+      MexNamedPipeEndpoint = new ServiceEndpoint(MetadataContract, MetadataExchangeBindings.CreateMexNamedPipeBinding(), null);
+      MexHttpEndpoint = new ServiceEndpoint(MetadataContract, MetadataExchangeBindings.CreateMexHttpBinding(), null);
+      MexHttpsEndpoint = new ServiceEndpoint(MetadataContract, MetadataExchangeBindings.CreateMexHttpsBinding(), null);
+      MexTcpEndpoint = new ServiceEndpoint(MetadataContract, MetadataExchangeBindings.CreateMexTcpBinding(), null);
 
       NamedPipeBinding = new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
-      WCFUtils.DefaultNamedPipeBinding.OpenTimeout = TimeSpan.FromMinutes(2.0);
-      WCFUtils.DefaultNamedPipeBinding.CloseTimeout = TimeSpan.FromMinutes(2.0);
-      WCFUtils.DefaultNamedPipeBinding.SendTimeout = TimeSpan.FromMinutes(2.0);
-      WCFUtils.DefaultNamedPipeBinding.ReceiveTimeout = TimeSpan.FromMinutes(2.0);
-      WCFUtils.DefaultNamedPipeBinding.MaxReceivedMessageSize = int.MaxValue;
-      WCFUtils.DefaultNamedPipeBinding.MaxBufferPoolSize = int.MaxValue;
-      WCFUtils.DefaultNamedPipeBinding.MaxBufferSize = int.MaxValue;
-      WCFUtils.DefaultNamedPipeBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-      SharedBinding = WCFUtils.DefaultNamedPipeBinding;
+      NamedPipeBinding.OpenTimeout = TimeSpan.FromMinutes(2.0);
+      NamedPipeBinding.CloseTimeout = TimeSpan.FromMinutes(2.0);
+      NamedPipeBinding.SendTimeout = TimeSpan.FromMinutes(2.0);
+      NamedPipeBinding.ReceiveTimeout = TimeSpan.FromMinutes(2.0);
+      NamedPipeBinding.MaxReceivedMessageSize = int.MaxValue;
+      NamedPipeBinding.MaxBufferPoolSize = int.MaxValue;
+      NamedPipeBinding.MaxBufferSize = int.MaxValue;
+      NamedPipeBinding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+      SharedBinding = NamedPipeBinding;
     }
   }
 }

@@ -32,17 +32,21 @@ namespace BraviNo.FS.CyvaTor.Common
 
                 foreach( var subKey in subKeys )
                 {
-                    RegistryKey mSubKey = RegistryRoot.OpenSubKey( subKey );
-
                     // A version can be recorded on the key itself, under "Client" and under
                     // "Full". Each one that reports Install = 1 is added, so the same version may
                     // appear more than once.
-                    FSharpOption<Version>[] temp = new[]
+                    FSharpOption<Version>[] temp;
+                    using( RegistryKey mSubKey = RegistryRoot.OpenSubKey( subKey ) )
+                    using( RegistryKey clientKey = mSubKey.OpenSubKey( "Client" ) )
+                    using( RegistryKey fullKey = mSubKey.OpenSubKey( "Full" ) )
                     {
-                        getversion( mSubKey, subKey ),
-                        getversion( mSubKey.OpenSubKey( "Client" ), subKey ),
-                        getversion( mSubKey.OpenSubKey( "Full" ), subKey )
-                    };
+                        temp = new[]
+                        {
+                            getversion( mSubKey, subKey ),
+                            getversion( clientKey, subKey ),
+                            getversion( fullKey, subKey )
+                        };
+                    }
 
                     // A null entry is None: the key is missing or not marked installed.
                     foreach( var n in temp )
@@ -119,8 +123,8 @@ namespace BraviNo.FS.CyvaTor.Common
 
             public bool IsFramework4Installed()
             {
-                // Matches only 4.0, so a version such as 4.5 does not count here.
-                return anyInstalled( FSharpFunc<Version, bool>.FromConverter( v => v.Major == 4 && v.Minor == 0 ) );
+                // Any 4.x counts: 4.5 and later install in place over 4.0.
+                return anyInstalled( FSharpFunc<Version, bool>.FromConverter( v => v.Major == 4 ) );
             }
 
             public bool IsFramework35Installed()

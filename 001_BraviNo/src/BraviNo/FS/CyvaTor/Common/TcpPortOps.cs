@@ -24,8 +24,9 @@ namespace BraviNo.FS.CyvaTor.Common
                 TcpConnectionInformation[] tcpConnectionInformationArray = ipGlobalProperties.GetActiveTcpConnections();
 
                 // A port counts as available when no active TCP connection has it as its local
-                // port.
-                return Array.Find( tcpConnectionInformationArray, tcpi => tcpi.LocalEndPoint.Port == port ) == null;
+                // port and no listener is bound to it.
+                return Array.Find( tcpConnectionInformationArray, tcpi => tcpi.LocalEndPoint.Port == port ) == null
+                    && Array.Find( ipGlobalProperties.GetActiveTcpListeners(), endPoint => endPoint.Port == port ) == null;
             }
         }
     }

@@ -62,9 +62,24 @@ namespace BraviNo.FS.CyvaTor.Common{
 
     public static Dictionary<string, string> parseAssemblyQualifiedName(string assmQualifiedName)
     {
-      string[] rawParts = assmQualifiedName.Split(",".ToCharArray());
-      string[] parts = new string[rawParts.Length];
-      for (int i = 0; i < rawParts.Length; i++)
+      // Split at the commas outside brackets, so a generic type's bracketed arguments stay in its
+      // type name.
+      List<string> rawParts = new List<string>();
+      int depth = 0, start = 0;
+      for (int i = 0; i < assmQualifiedName.Length; i++)
+      {
+        char c = assmQualifiedName[i];
+        if (c == '[') depth++;
+        else if (c == ']') depth--;
+        else if (c == ',' && depth == 0)
+        {
+          rawParts.Add(assmQualifiedName.Substring(start, i - start));
+          start = i + 1;
+        }
+      }
+      rawParts.Add(assmQualifiedName.Substring(start));
+      string[] parts = new string[rawParts.Count];
+      for (int i = 0; i < rawParts.Count; i++)
       {
         parts[i] = rawParts[i].Trim();
       }
@@ -305,9 +320,9 @@ namespace BraviNo.FS.CyvaTor.Common{
         XPathDocument document = new XPathDocument(XmlReader.Create(new MemoryStream(Encoding.UTF8.GetBytes(message)), readerSettings));
         XPathNavigator xPathNavigator = document.CreateNavigator();
         bool atEnvelopeChild;
-        // Walks by position, not by name: root, then the document element's first child, then its
-        // next sibling, then that sibling's first child. A fault is seen only when the document
-        // element has at least two children.
+        // Walks by position: root, then the document element's first child, then its next sibling
+        // unless that first child is already the Body (an envelope with no Header), then the
+        // Body's first child.
         if (xPathNavigator.MoveToFirstChild())
         {
           atEnvelopeChild = xPathNavigator.MoveToFirstChild();
@@ -319,7 +334,7 @@ namespace BraviNo.FS.CyvaTor.Common{
         bool atBody;
         if (atEnvelopeChild)
         {
-          atBody = xPathNavigator.MoveToNext();
+          atBody = string.Equals(xPathNavigator.LocalName, "Body") || xPathNavigator.MoveToNext();
         }
         else
         {
@@ -471,13 +486,15 @@ namespace BraviNo.FS.CyvaTor.Common{
 
     public static bool hasPermissionToFile(string file)
     {
-      // Built outside the try, so a path the constructor rejects throws to the caller. Only a
-      // failed Demand yields false.
+      // Built outside the try, so a path the constructor rejects throws to the caller. A failed
+      // Demand, or a file that can't be opened for reading and writing, yields false.
       FileIOPermission perm = new FileIOPermission(FileIOPermissionAccess.Read | FileIOPermissionAccess.Write, file);
       bool result;
       try
       {
         perm.Demand();
+        // In full trust the Demand always passes, so the file's own rights are tried too.
+        File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite).Dispose();
         result = true;
       }
       catch (Exception)

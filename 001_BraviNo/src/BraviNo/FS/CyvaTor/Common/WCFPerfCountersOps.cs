@@ -29,10 +29,13 @@ namespace BraviNo.FS.CyvaTor.Common
     [Serializable]
     internal sealed class WcfPerfCounterReader : IWCFPerfCounterReader
     {
+      public string svcName;
+
       public PerformanceCounterCategory[] categories;
 
-      public WcfPerfCounterReader(PerformanceCounterCategory[] categories)
+      public WcfPerfCounterReader(string svcName, PerformanceCounterCategory[] categories)
       {
+        this.svcName = svcName;
         this.categories = categories;
       }
 
@@ -43,7 +46,11 @@ namespace BraviNo.FS.CyvaTor.Common
 
       string[] IWCFPerfCounterReader.GetInstanceNames(PerformanceCounterCategory category)
       {
-        return PerfCountersOps.instance.GetInstanceNames(category);
+        // Only this service's instances: WCF names them "service@address", "service.contract@address"
+        // and "service.contract.operation@address".
+        return ArrayModule.Filter<string>(FSharpFunc<string, bool>.FromConverter(n =>
+          n.StartsWith(svcName + "@", StringComparison.OrdinalIgnoreCase) || n.StartsWith(svcName + ".", StringComparison.OrdinalIgnoreCase)),
+          PerfCountersOps.instance.GetInstanceNames(category));
       }
 
       PerformanceCounter[] IWCFPerfCounterReader.GetCounter(PerformanceCounterCategory category, string instanceName)
@@ -56,7 +63,7 @@ namespace BraviNo.FS.CyvaTor.Common
     {
       PerformanceCounterCategory[] categories = ArrayModule.Choose<PerformanceCounterCategory, PerformanceCounterCategory>(new ServiceModelCategoryFilter(), PerfCountersOps.instance.GetAllCategories());
 
-      return new WcfPerfCounterReader(categories);
+      return new WcfPerfCounterReader(svcName, categories);
     }
   }
 }
