@@ -23,11 +23,11 @@ namespace BraviNoConsole
             // It may be null when no context has been installed.
             Global.UISynchContext = System.Threading.SynchronizationContext.Current;
 
-            Tool t2 = new Tool(args);
-            t2.Run();
-
             AppDomain currentDomain = AppDomain.CurrentDomain;
             currentDomain.UnhandledException += (o, e) => Console.WriteLine(e.ExceptionObject.ToString());
+
+            Tool t2 = new Tool(args);
+            t2.Run();
         }
     }
 
