@@ -41,7 +41,7 @@ namespace BraviNo.FS.CyvaTor.Common{
     }
   }
   internal static void StartWorkers(Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers, Microsoft.FSharp.Core.Unit unitVar0) {
-   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>((Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>)(new StartWorkerFunc()), (System.Collections.Generic.IEnumerable<System.Threading.Thread>) workers);
+   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>(new StartWorkerFunc(), workers);
    // Yields briefly so the new threads get a chance to begin running before the caller continues.
    System.Threading.Thread.Sleep(1);
   }
@@ -50,13 +50,13 @@ namespace BraviNo.FS.CyvaTor.Common{
   /// queued ahead of it are done. With wait set, the calling thread blocks until the workers exit.
   /// </summary>
   internal static void ShutdownWorkers(object lk, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks, Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers, bool wait) {
-   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>((Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>)(new WorkerLoopFunc(lk,tasks)), (System.Collections.Generic.IEnumerable<System.Threading.Thread>) workers);
+   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>(new StopSignalFunc(lk,tasks), workers);
    if (wait) {
      Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> remaining = workers;
      var tail = remaining.TailOrNull;
      // The loop stops when the tail is null, i.e. at the empty-list node, so every worker in the
      // list is visited exactly once.
-     while(((object)(tail)!=null)) {
+     while(tail!=null) {
        var worker = remaining.HeadOrDefault;
        worker.Join();
        remaining=tail;
@@ -76,7 +76,7 @@ namespace BraviNo.FS.CyvaTor.Common{
    var busy = false;
    Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> remaining = workers;
    var tail = remaining.TailOrNull;
-   while(((object)(tail)!=null)) {
+   while(tail!=null) {
      var t = remaining.HeadOrDefault;
      if (t.IsAlive) {
       busy=true;
@@ -90,7 +90,7 @@ namespace BraviNo.FS.CyvaTor.Common{
   /// Aborts every worker at once without draining the queue; tasks still queued are not run.
   /// </summary>
   internal static void AbortWorkers(Microsoft.FSharp.Collections.FSharpList<System.Threading.Thread> workers, Microsoft.FSharp.Core.Unit unitVar0) {
-   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>((Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>)(new AbortWorkerFunc()), (System.Collections.Generic.IEnumerable<System.Threading.Thread>) workers);
+   Microsoft.FSharp.Collections.SeqModule.Iterate<System.Threading.Thread>(new AbortWorkerFunc(), workers);
   }
   /// <summary>
   /// Creates a pool of workerCount named threads sharing one lock and one queue. The threads are
@@ -101,8 +101,8 @@ namespace BraviNo.FS.CyvaTor.Common{
   public static BraviNo.FS.CyvaTor.Common.IQueuedTasks queue(int workerCount, bool isBackground) {
    var lk = new object();
    var taskQueue = new System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>>();
-   var workers = Microsoft.FSharp.Collections.SeqModule.ToList<System.Threading.Thread>((System.Collections.Generic.IEnumerable<System.Threading.Thread>)(new WorkerSequence(workerCount,isBackground,lk,taskQueue)));
-   return (BraviNo.FS.CyvaTor.Common.IQueuedTasks) (new QueuedTaskPool(lk,taskQueue,workers));
+   var workers = Microsoft.FSharp.Collections.SeqModule.ToList<System.Threading.Thread>(new WorkerSequence(workerCount,isBackground,lk,taskQueue));
+   return new QueuedTaskPool(lk,taskQueue,workers);
   }
 
   /// <summary>
@@ -119,7 +119,7 @@ namespace BraviNo.FS.CyvaTor.Common{
     this.tasks=tasks;
     }
    internal void Invoke() {
-    QueuedTasks.RunWorkerLoop(LockObject, tasks, (Microsoft.FSharp.Core.Unit) null);
+    QueuedTasks.RunWorkerLoop(LockObject, tasks, null);
    }
   }
   [System.Serializable]
@@ -142,7 +142,7 @@ namespace BraviNo.FS.CyvaTor.Common{
    public System.Collections.Generic.IEnumerator<System.Threading.Thread> GetEnumerator() {
     for (var index = 1; index <= this.workerCount; index++) {
       var worker = new System.Threading.Thread(new System.Threading.ThreadStart(new WorkerRunner(LockObject,tasks).Invoke));
-      worker.Name = System.String.Format("Thread{0}-{1}", index, (object)(System.Guid.NewGuid().ToString()));
+      worker.Name = System.String.Format("Thread{0}-{1}", index, System.Guid.NewGuid().ToString());
       // Background workers do not keep the process alive, so with isBackground set, pending tasks
       // can be lost on exit unless Shutdown is called with wait set.
       worker.IsBackground = this.isBackground;
@@ -163,12 +163,12 @@ namespace BraviNo.FS.CyvaTor.Common{
    }
   }
   [System.Serializable]
-  internal class WorkerLoopFunc : Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>{
+  internal class StopSignalFunc : Microsoft.FSharp.Core.FSharpFunc<System.Threading.Thread,Microsoft.FSharp.Core.Unit>{
    [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
    public object LockObject;
    [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
    public System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks;
-   internal WorkerLoopFunc(object lockObject, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks){
+   internal StopSignalFunc(object lockObject, System.Collections.Generic.Queue<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>>> tasks){
     this.LockObject=lockObject;
     this.tasks=tasks;
     }
@@ -176,7 +176,7 @@ namespace BraviNo.FS.CyvaTor.Common{
    /// The thread argument is ignored; this only posts one stop signal, so one is sent per element
    /// of the worker list.
    /// </summary>
-   public override Microsoft.FSharp.Core.Unit Invoke(System.Threading.Thread _arg1) {
+   public override Microsoft.FSharp.Core.Unit Invoke(System.Threading.Thread worker) {
     QueuedTasks.EnqueueTask(LockObject, tasks, null);
     return null;
    }
@@ -205,29 +205,29 @@ namespace BraviNo.FS.CyvaTor.Common{
     this.workers=workers;
     }
     void BraviNo.FS.CyvaTor.Common.IQueuedTasks.Start() {
-     QueuedTasks.StartWorkers(this.workers, (Microsoft.FSharp.Core.Unit) null);
+     QueuedTasks.StartWorkers(this.workers, null);
     }
 
     /// <summary>
     /// Callers pass Some task; passing None makes one worker stop as if shut down.
     /// </summary>
-    void BraviNo.FS.CyvaTor.Common.IQueuedTasks.AddTask(Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>> a) {
-     QueuedTasks.EnqueueTask(this.LockObject, this.tasks, a);
+    void BraviNo.FS.CyvaTor.Common.IQueuedTasks.AddTask(Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,Microsoft.FSharp.Core.Unit>> task) {
+     QueuedTasks.EnqueueTask(this.LockObject, this.tasks, task);
     }
-    void BraviNo.FS.CyvaTor.Common.IQueuedTasks.Shutdown(bool a) {
-     QueuedTasks.ShutdownWorkers(this.LockObject, this.tasks, this.workers, a);
+    void BraviNo.FS.CyvaTor.Common.IQueuedTasks.Shutdown(bool waitForTasks) {
+     QueuedTasks.ShutdownWorkers(this.LockObject, this.tasks, this.workers, waitForTasks);
     }
     /// <summary>
     /// Reports whether any worker thread is alive, not whether one is idle.
     /// </summary>
     bool BraviNo.FS.CyvaTor.Common.IQueuedTasks.HasAvailableWorker {
      get {
-      return QueuedTasks.HasAliveWorkers(this.workers, (Microsoft.FSharp.Core.Unit) null);
+      return QueuedTasks.HasAliveWorkers(this.workers, null);
       }
     }
 
     void BraviNo.FS.CyvaTor.Common.IQueuedTasks.Abort() {
-     QueuedTasks.AbortWorkers(this.workers, (Microsoft.FSharp.Core.Unit) null);
+     QueuedTasks.AbortWorkers(this.workers, null);
     }
 
    }
