@@ -23,7 +23,7 @@ internal static class PluginLoader{
    {
     typesPerAssembly[index] = assemblies[index].GetTypes();
    }
-  var allTypes = Microsoft.FSharp.Collections.ArrayModule.Concat<System.Type>((System.Collections.Generic.IEnumerable<System.Type[]>) typesPerAssembly);
+  var allTypes = Microsoft.FSharp.Collections.ArrayModule.Concat<System.Type>(typesPerAssembly);
   var interfaceType = typeof(T);
   var matchingTypes = Microsoft.FSharp.Collections.ArrayModule.Filter<System.Type>(new InterfaceTypeFilter(interfaceType), allTypes);
   var plugins = new object[matchingTypes.Length];
@@ -43,7 +43,7 @@ internal static class PluginLoader{
   // check for None.
   if (implementations.Length > 0)
    return Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Collections.FSharpList<T>>.Some(Microsoft.FSharp.Collections.ListModule.OfArray<T>(implementations));
-  return (Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Collections.FSharpList<T>>) null;
+  return null;
  }
 
 /// <summary>
@@ -58,7 +58,7 @@ internal static class PluginLoader{
    this.interfaceType=interfaceType;
    }
   public override bool Invoke(System.Type ty) {
-   if ((object)ty.GetInterface(interfaceType.Name) != null) {
+   if (ty.GetInterface(interfaceType.Name) != null) {
      return true;
     }
    return false;

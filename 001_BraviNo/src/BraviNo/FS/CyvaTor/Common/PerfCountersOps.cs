@@ -78,7 +78,7 @@ namespace BraviNo.FS.CyvaTor.Common
       {
         PerformanceCounter[] array = GetCategoryCounters(instanceName, category, null);
 
-        if ((object)array == null)
+        if (array == null)
         {
           throw new ArgumentNullException("array");
         }

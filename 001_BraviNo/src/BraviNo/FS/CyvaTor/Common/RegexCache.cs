@@ -37,7 +37,7 @@ namespace Holders {
   /// Built once on first use of the holder, so every caller shares one cache.
   /// </summary>
   static RegexCacheHolder(){
-   MemoizedRegexFactory=BraviNo.FS.CyvaTor.Common.Utils.memoize<string,System.Text.RegularExpressions.Regex>((Microsoft.FSharp.Core.FSharpFunc<string,System.Text.RegularExpressions.Regex>) (new BraviNo.FS.CyvaTor.Common.RegexCache.RegexFactory()));
+   MemoizedRegexFactory=BraviNo.FS.CyvaTor.Common.Utils.memoize<string,System.Text.RegularExpressions.Regex>(new BraviNo.FS.CyvaTor.Common.RegexCache.RegexFactory());
   }
  }
  }

@@ -66,7 +66,7 @@ namespace BraviNo.FS.CyvaTor.Common
                         // The raised args carry the path and change type of that last event.
                         delayedTrigger.Run(tt.FullPath, FSharpFunc<Unit, Unit>.FromConverter(delegate(Unit unit)
                         {
-                            fileChangedEvent.Trigger((object)@this, new FileChangedArgs(tt.FullPath, tt.ChangeType));
+                            fileChangedEvent.Trigger(@this, new FileChangedArgs(tt.FullPath, tt.ChangeType));
                             return null;
                         }));
                     }
@@ -136,10 +136,10 @@ namespace BraviNo.FS.CyvaTor.Common
                 {
                     // Matches only the exact file name "Host.config". The compare is
                     // case-sensitive, so "host.config" does not pass.
-                    return string.Equals(global::System.IO.Path.GetFileName(new System.IO.FileInfo(evt.file).FullName), "Host.config");
+                    return string.Equals(global::System.IO.Path.GetFileName(fileInfo.FullName), "Host.config");
                 }
                 return false;
-            }), (IObservable<BraviNo.FS.CyvaTor.Common.FileChangedArgs>)a);
+            }), a);
         }
 
         /// <summary>
@@ -176,14 +176,14 @@ namespace BraviNo.FS.CyvaTor.Common
                 {
                     // This is a suffix test on the full path. "LIB.DLL" passes or fails depending
                     // on the culture-sensitive EndsWith, not on an exact ordinal match.
-                    if (new System.IO.FileInfo(evt.file).FullName.EndsWith(".dll"))
+                    if (fileInfo.FullName.EndsWith(".dll"))
                     {
                         return true;
                     }
-                    return new System.IO.FileInfo(evt.file).FullName.EndsWith(".exe");
+                    return fileInfo.FullName.EndsWith(".exe");
                 }
                 return false;
-            }), (IObservable<BraviNo.FS.CyvaTor.Common.FileChangedArgs>)a);
+            }), a);
         }
 
         /// <summary>
@@ -220,10 +220,10 @@ namespace BraviNo.FS.CyvaTor.Common
                     // Any name ending in .config passes, including Host.config. A change to
                     // Host.config therefore arrives on both this stream and the host config
                     // stream.
-                    return new System.IO.FileInfo(evt.file).FullName.EndsWith(".config");
+                    return fileInfo.FullName.EndsWith(".config");
                 }
                 return false;
-            }), (IObservable<BraviNo.FS.CyvaTor.Common.FileChangedArgs>)a);
+            }), a);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Microsoft.FSharp.Core;
@@ -75,7 +74,7 @@ namespace BraviNo.FS.CyvaTor.Common
             /// </summary>
             public override void StopWatch()
             {
-                ((Component)fsWatcher).Dispose();
+                fsWatcher.Dispose();
                 delayedTrigger.Stop();
             }
         }
