@@ -241,8 +241,7 @@ namespace BraviNo.FS.CyvaTor.Common{
     /// </summary>
     public static string getTableName(string svcName)
     {
-      string text = Utils.computeCrc(svcName);
-      return string.Format("{0}-{1}", svcName, text);
+      return string.Format("{0}-{1}", svcName, Utils.computeCrc(svcName));
     }
 
     public static FSharpOption<XmlDocument> tryGetXml(FileInfo file)
@@ -250,19 +249,17 @@ namespace BraviNo.FS.CyvaTor.Common{
       FSharpOption<XmlDocument> result;
       if (file.Exists)
       {
-        XmlDocument familyTransformNode = new XmlDocument();
-        FSharpOption<XmlDocument> loaded;
+        XmlDocument xdoc = new XmlDocument();
         try
         {
-          familyTransformNode.Load(file.FullName);
-          loaded = FSharpOption<XmlDocument>.Some(familyTransformNode);
+          xdoc.Load(file.FullName);
+          result = FSharpOption<XmlDocument>.Some(xdoc);
         }
         catch (Exception)
         {
           // null is the F# None value, returned for a missing or unparsable file.
-          loaded = null;
+          result = null;
         }
-        result = loaded;
       }
       else
       {
@@ -282,17 +279,15 @@ namespace BraviNo.FS.CyvaTor.Common{
         {
           PreserveWhitespace = true
         };
-        FSharpOption<XmlDocument> loaded;
         try
         {
           xdoc.LoadXml(content);
-          loaded = FSharpOption<XmlDocument>.Some(xdoc);
+          result = FSharpOption<XmlDocument>.Some(xdoc);
         }
         catch (Exception)
         {
-          loaded = null;
+          result = null;
         }
-        result = loaded;
       }
       else
       {
@@ -400,9 +395,8 @@ namespace BraviNo.FS.CyvaTor.Common{
 
     public static string dtNowString()
     {
-      DateTime arg = DateTime.Now;
       // Same pattern as ParseFullDateTime, so the output parses back. K adds the local offset.
-      return arg.ToString("yyyy-MM-dd HH:mm:ss.fffK");
+      return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fffK");
     }
 
     public static string exeName
@@ -740,13 +734,13 @@ namespace BraviNo.FS.CyvaTor.Common{
         {
           string extension = found.Value.Item2;
           string shortName = found.Value.Item1;
-          string text = Path.Combine(Utils.exePath, shortName + extension);
-          Trace.Write("AssemblyResolve: " + text + "\n");
+          string assemblyFile = Path.Combine(Utils.exePath, shortName + extension);
+          Trace.Write("AssemblyResolve: " + assemblyFile + "\n");
           // Checked again because the list was built when the resolver was added and the file may
           // be gone by now. Returning null lets the load fail as usual.
-          if (File.Exists(text))
+          if (File.Exists(assemblyFile))
           {
-            result = Assembly.LoadFrom(text);
+            result = Assembly.LoadFrom(assemblyFile);
           }
           else
           {
@@ -797,14 +791,10 @@ namespace Globals{
       string programFile = mainModule.FileVersionInfo.FileVersion != null ? mainModule.FileName : Path.GetFullPath(Environment.GetCommandLineArgs()[0]);
       ExecutableName = Path.GetFileName(programFile);
       ExecutablePath = Path.GetDirectoryName(programFile);
-      Encoding utf = Encoding.UTF8;
-      XmlPrettyPrintFunc = new Utils.XmlPrettyPrinter(utf);
-      string xsl = ResourceMgr.XslForBrowser;
-      utf = Encoding.UTF8;
-      XmlBrowserConverterFunc = new Utils.XmlBrowserConverter(xsl, utf);
+      XmlPrettyPrintFunc = new Utils.XmlPrettyPrinter(Encoding.UTF8);
+      XmlBrowserConverterFunc = new Utils.XmlBrowserConverter(ResourceMgr.XslForBrowser, Encoding.UTF8);
       FileVersionString = FileVersionInfo.GetVersionInfo(programFile).FileVersion;
-      string refString = FileVersionString;
-      AssemblyVersion = refString.Substring(0, refString.LastIndexOf("."));
+      AssemblyVersion = FileVersionString.Substring(0, FileVersionString.LastIndexOf("."));
     }
   }
 
@@ -826,11 +816,10 @@ namespace Globals{
 
     static LogState()
     {
-      string format = "UnhandledException-{0}.log";
       CurrentDate = DateTime.Now;
       // The name is fixed once, at the first touch of LogState. Later writes to CurrentDate do not
       // change it.
-      UnhandledExcLogFileName = string.Format(format, CurrentDate.ToString("yyyy-MM-dd"));
+      UnhandledExcLogFileName = string.Format("UnhandledException-{0}.log", CurrentDate.ToString("yyyy-MM-dd"));
       SqliteLock = new object();
     }
   }
@@ -889,10 +878,10 @@ namespace BraviNo.FS.CyvaTor.Common {
     internal class HasAttributeFilter<T> : FSharpFunc<Type, bool> {
       internal HasAttributeFilter() {}
 
-      public override bool Invoke(Type t2) {
+      public override bool Invoke(Type type) {
         AttributeTypeMatcher<T> predicate = new ReflectionHelper.AttributeTypeMatcher<T>();
         // true also includes attributes inherited from base types.
-        object[] customAttributes = t2.GetCustomAttributes(true);
+        object[] customAttributes = type.GetCustomAttributes(true);
         Attribute[] array = new Attribute[customAttributes.Length];
         for (int i = 0; i < customAttributes.Length; i++) {
           array[i] = (Attribute)customAttributes[i];
