@@ -10,34 +10,34 @@ namespace Holders
     /// </summary>
     static class DelayedTriggerHelper
     {
-        internal static void RestartTimer(BraviNo.FS.CyvaTor.Common.DelayedTrigger x, String file, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> f, Microsoft.FSharp.Core.Unit unit)
+        internal static void RestartTimer(BraviNo.FS.CyvaTor.Common.DelayedTrigger trigger, String file, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> f, Microsoft.FSharp.Core.Unit unit)
         {
             // The earlier timer for this file is stopped and disposed before a new one is made, so
             // only the latest change in a burst goes on to run its callback.
-            if (x.entries.ContainsKey(file))
+            if (trigger.entries.ContainsKey(file))
             {
-                x.entries[file].Stop();
-                x.entries[file].Dispose();
-                x.entries.Remove(file);
+                trigger.entries[file].Stop();
+                trigger.entries[file].Dispose();
+                trigger.entries.Remove(file);
             }
 
             // The new timer wraps f. Add cannot meet a duplicate key because any old entry for
             // file was removed above.
-            System.Timers.Timer timer = x.timer(new DelayedTriggerHelper.ElapsedCallback(f));
+            System.Timers.Timer timer = trigger.timer(new DelayedTriggerHelper.ElapsedCallback(f));
             timer.Start();
-            x.entries.Add(file, timer);
+            trigger.entries.Add(file, timer);
         }
 
-        internal static void DisposeAllTimers(BraviNo.FS.CyvaTor.Common.DelayedTrigger x, Microsoft.FSharp.Core.Unit unit)
+        internal static void DisposeAllTimers(BraviNo.FS.CyvaTor.Common.DelayedTrigger trigger, Microsoft.FSharp.Core.Unit unit)
         {
             // Stops and disposes every pending timer so none of them fires afterwards. Clearing
             // entries leaves the trigger empty and reusable.
-            foreach (System.Timers.Timer timer in x.entries.Values)
+            foreach (System.Timers.Timer timer in trigger.entries.Values)
             {
                 timer.Stop();
                 timer.Dispose();
             }
-            x.entries.Clear();
+            trigger.entries.Clear();
         }
 
         [Serializable]
@@ -63,11 +63,11 @@ namespace Holders
         [Serializable]
         internal class ElapsedSubscriber : FSharpFunc<System.Timers.ElapsedEventHandler, Microsoft.FSharp.Core.Unit>
         {
-            public System.Timers.Timer temp;
+            public System.Timers.Timer timer;
 
-            internal ElapsedSubscriber(System.Timers.Timer temp)
+            internal ElapsedSubscriber(System.Timers.Timer timer)
             {
-                this.temp = temp;
+                this.timer = timer;
             }
 
             /// <summary>
@@ -75,7 +75,7 @@ namespace Holders
             /// </summary>
             public override Microsoft.FSharp.Core.Unit Invoke(System.Timers.ElapsedEventHandler eventDelegate)
             {
-                this.temp.Elapsed += eventDelegate;
+                this.timer.Elapsed += eventDelegate;
                 return null;
             }
         }
@@ -83,11 +83,11 @@ namespace Holders
         [Serializable]
         internal class ElapsedUnsubscriber : FSharpFunc<System.Timers.ElapsedEventHandler, Microsoft.FSharp.Core.Unit>
         {
-            public System.Timers.Timer temp;
+            public System.Timers.Timer timer;
 
-            internal ElapsedUnsubscriber(System.Timers.Timer temp)
+            internal ElapsedUnsubscriber(System.Timers.Timer timer)
             {
-                this.temp = temp;
+                this.timer = timer;
             }
 
             /// <summary>
@@ -96,7 +96,7 @@ namespace Holders
             /// </summary>
             public override Microsoft.FSharp.Core.Unit Invoke(System.Timers.ElapsedEventHandler eventDelegate)
             {
-                this.temp.Elapsed -= eventDelegate;
+                this.timer.Elapsed -= eventDelegate;
                 return null;
             }
         }

@@ -69,9 +69,9 @@ namespace BraviNo.FS.CyvaTor.Common
         return ArrayModule.SortBy<PerformanceCounterCategory, string>(new CategoryNameSelector(), AllCategories);
       }
 
-      string[] IPerfCounters.GetInstanceNames(PerformanceCounterCategory a)
+      string[] IPerfCounters.GetInstanceNames(PerformanceCounterCategory category)
       {
-        return a.GetInstanceNames();
+        return category.GetInstanceNames();
       }
 
       PerformanceCounter[] IPerfCounters.GetCounters(PerformanceCounterCategory category, string instanceName)
