@@ -135,9 +135,9 @@ namespace BraviNo.Updater
         /// This runs on the UI thread, so the text box can be updated here. UserState is always a
         /// string, because every ReportProgress call in DoWork passes one.
         /// </summary>
-        private void worker_ProgressChanged(object sender, ProgressChangedEventArgs a)
+        private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            string userstate = (string)a.UserState;
+            string userstate = (string)e.UserState;
             this.textEditor.AppendText(userstate + "\r\n");
         }
 

@@ -23,11 +23,10 @@ namespace BraviNoConsole
             // It may be null when no context has been installed.
             Global.UISynchContext = System.Threading.SynchronizationContext.Current;
 
-            AppDomain currentDomain = AppDomain.CurrentDomain;
-            currentDomain.UnhandledException += (o, e) => Console.WriteLine(e.ExceptionObject.ToString());
+            AppDomain.CurrentDomain.UnhandledException += (o, e) => Console.WriteLine(e.ExceptionObject.ToString());
 
-            Tool t2 = new Tool(args);
-            t2.Run();
+            Tool tool = new Tool(args);
+            tool.Run();
         }
     }
 
@@ -58,10 +57,10 @@ namespace BraviNoConsole
 
                     // The script runs only when the project loads, and a load failure ends the run
                     // quietly here.
-                    ScrConsoleHost h = new ScrConsoleHost(scriptFile, projectFile);
-                    if (h.LoadProject())
+                    ScrConsoleHost host = new ScrConsoleHost(scriptFile, projectFile);
+                    if (host.LoadProject())
                     {
-                        h.RunScript();
+                        host.RunScript();
                     }
 
                     return;
@@ -75,10 +74,10 @@ namespace BraviNoConsole
                         // url2" yields a list of two URLs.
                         List<string> urls = _args.Skip(1).ToList();
 
-                        ScrConsoleHost h = new ScrConsoleHost(scriptFile, urls);
-                        if (h.LoadUrls())
+                        ScrConsoleHost host = new ScrConsoleHost(scriptFile, urls);
+                        if (host.LoadUrls())
                         {
-                            h.RunScript();
+                            host.RunScript();
                         }
                     }
                 }

@@ -8,8 +8,8 @@ namespace BraviNo.Plugin.Testing
 
 
         /// <summary>
-        /// TargetType is left at Specific, the enum's first value, because this constructor does
-        /// not call the base default; it does not become All.
+        /// The base default runs first, so TargetType becomes All, as it does for
+        /// TargetMethodAttribute().
         /// </summary>
         public TestCaseValidatorAttribute()
         {
