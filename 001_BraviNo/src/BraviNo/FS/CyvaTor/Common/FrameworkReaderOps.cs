@@ -35,12 +35,12 @@ namespace BraviNo.FS.CyvaTor.Common
                     // A version can be recorded on the key itself, under "Client" and under
                     // "Full". Each one that reports Install = 1 is added, so the same version may
                     // appear more than once.
-                    FSharpOption<Version>[] temp;
+                    FSharpOption<Version>[] found;
                     using( RegistryKey mSubKey = RegistryRoot.OpenSubKey( subKey ) )
                     using( RegistryKey clientKey = mSubKey.OpenSubKey( "Client" ) )
                     using( RegistryKey fullKey = mSubKey.OpenSubKey( "Full" ) )
                     {
-                        temp = new[]
+                        found = new[]
                         {
                             getversion( mSubKey, subKey ),
                             getversion( clientKey, subKey ),
@@ -49,7 +49,7 @@ namespace BraviNo.FS.CyvaTor.Common
                     }
 
                     // A null entry is None: the key is missing or not marked installed.
-                    foreach( var n in temp )
+                    foreach( var n in found )
                     {
                         if( n != null )
                             versions.Add( n.Value );

@@ -39,16 +39,15 @@ namespace BraviNo.FS.CyvaTor.Common
                                     FSharpFunc<object, FileSystemEventArgs>.InvokeFast<Unit>(callback, sender, e);
                                 });
                             }));
-            FSharpFunc<FileSystemEventArgs, Unit> onChanged;
-            onChanged = FSharpFunc<FileSystemEventArgs, Unit>.FromConverter(delegate(FileSystemEventArgs tt)
+            FSharpFunc<FileSystemEventArgs, Unit> onChanged = FSharpFunc<FileSystemEventArgs, Unit>.FromConverter(delegate(FileSystemEventArgs change)
             {
                 // Only Created and Changed change types are acted on. Any other type is dropped.
-                WatcherChangeTypes changeType = tt.ChangeType;
+                WatcherChangeTypes changeType = change.ChangeType;
                 if (changeType == WatcherChangeTypes.Created || changeType == WatcherChangeTypes.Changed)
                 {
                     // The extension check is exact and case-sensitive, so "data.DB" is not treated
                     // as a database file. GetExtension of "a.db-journal" gives ".db-journal".
-                    string fileExt = global::System.IO.Path.GetExtension(tt.FullPath);
+                    string fileExt = global::System.IO.Path.GetExtension(change.FullPath);
                     bool isDatabaseFile;
                     if (string.Equals(fileExt, ".db"))
                     {
@@ -64,9 +63,9 @@ namespace BraviNo.FS.CyvaTor.Common
                         // Keyed by full path. Each change to a file replaces that file's pending
                         // timer, so a burst of writes ends in one trigger after the last write.
                         // The raised args carry the path and change type of that last event.
-                        delayedTrigger.Run(tt.FullPath, FSharpFunc<Unit, Unit>.FromConverter(delegate(Unit unit)
+                        delayedTrigger.Run(change.FullPath, FSharpFunc<Unit, Unit>.FromConverter(delegate(Unit unit)
                         {
-                            fileChangedEvent.Trigger(@this, new FileChangedArgs(tt.FullPath, tt.ChangeType));
+                            fileChangedEvent.Trigger(@this, new FileChangedArgs(change.FullPath, change.ChangeType));
                             return null;
                         }));
                     }
@@ -106,7 +105,7 @@ namespace BraviNo.FS.CyvaTor.Common
             // Exposes the directory watcher's FileChangedEvent as an observable. Every
             // subscription adds its own handler to dirWatcher.FileChangedEvent, and disposing the
             // subscription removes it.
-            IEvent<FileChangedDelegate, FileChangedArgs> a = RuntimeHelpers.CreateEvent<
+            IEvent<FileChangedDelegate, FileChangedArgs> fileChangedEvent = RuntimeHelpers.CreateEvent<
                     FileChangedDelegate,
                     FileChangedArgs>
                     (FSharpFunc<FileChangedDelegate, Unit>.FromConverter(delegate(BraviNo.FS.CyvaTor.Common.FileChangedDelegate eventDelegate)
@@ -139,7 +138,7 @@ namespace BraviNo.FS.CyvaTor.Common
                     return string.Equals(global::System.IO.Path.GetFileName(fileInfo.FullName), "Host.config");
                 }
                 return false;
-            }), a);
+            }), fileChangedEvent);
         }
 
         /// <summary>
@@ -147,7 +146,7 @@ namespace BraviNo.FS.CyvaTor.Common
         /// </summary>
         public static IObservable<FileChangedArgs> getAssemblyChangedEvent(IDirectoryWatcher dirWatcher)
         {
-            IEvent<FileChangedDelegate, FileChangedArgs> a = RuntimeHelpers.CreateEvent<
+            IEvent<FileChangedDelegate, FileChangedArgs> fileChangedEvent = RuntimeHelpers.CreateEvent<
                     FileChangedDelegate,
                     FileChangedArgs>
                     (FSharpFunc<FileChangedDelegate, Unit>.FromConverter(delegate(BraviNo.FS.CyvaTor.Common.FileChangedDelegate eventDelegate)
@@ -183,7 +182,7 @@ namespace BraviNo.FS.CyvaTor.Common
                     return fileInfo.FullName.EndsWith(".exe");
                 }
                 return false;
-            }), a);
+            }), fileChangedEvent);
         }
 
         /// <summary>
@@ -191,7 +190,7 @@ namespace BraviNo.FS.CyvaTor.Common
         /// </summary>
         public static IObservable<FileChangedArgs> getConfigFileChangedEvent(IDirectoryWatcher dirWatcher)
         {
-            IEvent<FileChangedDelegate, FileChangedArgs> a = RuntimeHelpers.CreateEvent<
+            IEvent<FileChangedDelegate, FileChangedArgs> fileChangedEvent = RuntimeHelpers.CreateEvent<
                     FileChangedDelegate,
                     FileChangedArgs>
                     (FSharpFunc<FileChangedDelegate, Unit>.FromConverter(delegate(BraviNo.FS.CyvaTor.Common.FileChangedDelegate eventDelegate)
@@ -223,7 +222,7 @@ namespace BraviNo.FS.CyvaTor.Common
                     return fileInfo.FullName.EndsWith(".config");
                 }
                 return false;
-            }), a);
+            }), fileChangedEvent);
         }
     }
 }
